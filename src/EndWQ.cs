@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class EndWQ : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		ShowUp ();
+	}
+
+	void ShowUp()
+	{
+		Debug.Log("JiFei");
+
+		//引入  包  插件  类   表示  unity 里面  安卓对象
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		{
+			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				int i = (int)jo.Call<int>("setAdViewTop");
+			}
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class MainMenuWQ : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		ShowUp0 ();
+	}
+
+	void ShowUp0()
+	{
+		Debug.Log("JiFei");
+		
+		//引入  包  插件  类   表示  unity 里面  安卓对象
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		{
+			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				string i = (string)jo.Call<string>("setAdViewTop");
+			}
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
