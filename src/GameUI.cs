@@ -761,8 +761,7 @@ GameSettings.EquipGunsID.x != -1)
 				bu.Init(wc.gunID);
 				
 				
-				// The dist argument is not used; every tracer gets range 10000.
-				bu.dist = 10000;
+				bu.dist = dist;
 				bu.gameObject.SetActiveRecursively(true);
 				break;
 			}

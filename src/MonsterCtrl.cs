@@ -186,9 +186,7 @@ public class MonsterCtrl : MonsterBase {
 				af.speed = speed;
 			}
 		}
-		// With || this condition is true for every id, so the path request is sent even for the
-		// ids 5 and 7 that already follow randomPos in AR mode.
-		if(id != 5 || id != 7 || !Loading.isAr){
+		if(id != 5 && id != 7 || !Loading.isAr){
 			if(af.target != null){
 				af.PathToTarget(af.target.position);
 			}
