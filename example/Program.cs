@@ -14,27 +14,23 @@ public static class Program
 		// The scene starts (Start) before the first tap can reach it, as on the phone.
 		Engine.Frame();
 		string line;
-		while ((line = Console.ReadLine()) != null)
-		{
-			string[] w = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length > 0 && w[0] == "quit")
-				break;
-			try
-			{
-				Command(w);
-				Engine.Frame();
-			}
-			catch (FormatException)
-			{
-				Console.WriteLine("not a number in: " + line);
-			}
-			catch (Exception e)
-			{
-				// A script's fault is reported and the game goes on, as in Unity's console.
-				Console.WriteLine(e.GetType().Name + ": " + e.Message);
-			}
-		}
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+			Type(line);
 		Engine.Quit();
+	}
+
+	/// <summary>One typed command, then one frame.</summary>
+	public static void Type(string line)
+	{
+		try
+		{
+			Command(line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+			Engine.Frame();
+		}
+		catch (FormatException)
+		{
+			Console.WriteLine("not a number in: " + line);
+		}
 	}
 
 	// One typed command; an empty line only runs the frame.
