@@ -316,7 +316,7 @@ public static class Scenes
 		m.HeadBlood = Obj("HeadBlood", go.transform, new Vector3(0, 4, 0));
 		m.hb = m.HeadBlood.AddComponent<HeadBlood>();
 		m.hb.blood = Obj("Blood", m.HeadBlood.transform);
-		m.bloodSlider = Add<UISlider>("BloodSlider", go.transform);
+		m.bloodSlider = Add<UISlider>(name + "Blood", go.transform);
 		m.bloodSlider.transform.localPosition = new Vector3(0, 6, 0);
 		m.throwObject = Obj("ThrowPoint", go.transform, new Vector3(1, 3, 1)).transform;
 		m.hand1 = Obj("Hand1", go.transform, new Vector3(2, 3, 0)).transform;

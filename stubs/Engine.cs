@@ -346,7 +346,7 @@ namespace UnityEngine
 				if (pair.Key is Component)
 					for (Type t = pair.Key.GetType(); t != typeof(Object); t = t.BaseType)
 						foreach (FieldInfo f in t.GetFields(All))
-							if ((f.Attributes & FieldAttributes.NotSerialized) == 0)
+							if (!f.IsDefined(typeof(NonSerializedAttribute), false))
 								f.SetValue(pair.Value, Map(f.GetValue(pair.Key), map));
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
