@@ -1,0 +1,42 @@
+using UnityEngine;
+using Xunit;
+
+public class MiscTests
+{
+	[Fact] // job 19: through the middle points, ends included, curved between
+	public void InterpPassesThroughTheInnerPoints()
+	{
+		SplineBuilder s = new SplineBuilder(new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(2, 1, 0), new Vector3(3, 0, 0), new Vector3(4, 0, 0));
+		Assert.Equal(new Vector3(1, 0, 0), s.Interp(0));
+		Assert.Equal(new Vector3(2, 1, 0), s.Interp(0.5f));
+		Assert.Equal(new Vector3(3, 0, 0), s.Interp(1));
+		Assert.Equal(new Vector3(1.5f, 0.5625f, 0), s.Interp(0.25f));
+		Assert.Equal(new Vector3(2.5f, 0.5625f, 0), s.Interp(0.75f));
+	}
+
+	[Fact] // job 20
+	public void QuittingTheRoundSavesAndTheMenuReloadsTheWeapons()
+	{
+		Harness.Open("MainGame2");
+		GameSettings.allGolds = 500;
+		GameSettings.bombNum = 2;
+		GameSettings.propsNum = 1;
+		GameSettings.EquipGunsID = new Vector2(3, 5);
+		Engine.Quit();
+		Assert.Equal(new[] { 500, 2, 1, 3, 5 }, new[] { PlayerPrefs.GetInt("AllGolds"), PlayerPrefs.GetInt("BombNum"), PlayerPrefs.GetInt("PropsNum"), PlayerPrefs.GetInt("EquipGunsID_X"), PlayerPrefs.GetInt("EquipGunsID_Y") });
+		GameSettings.EquipGunsID = new Vector2(0, 1);
+		Harness.Type("load MainMenu", "");
+		Assert.Equal(3f, GameSettings.EquipGunsID.x);
+		Assert.Equal(5f, GameSettings.EquipGunsID.y);
+	}
+
+	[Fact] // with nothing saved the menu equips guns 0 and 1
+	public void TheMenuEquipsTheFirstGunsWhenNothingIsSaved()
+	{
+		Harness.Open("MainMenu");
+		GameSettings.EquipGunsID = new Vector2(4, 6);
+		Harness.Type("load MainMenu", "");
+		Assert.Equal(0f, GameSettings.EquipGunsID.x);
+		Assert.Equal(1f, GameSettings.EquipGunsID.y);
+	}
+}
