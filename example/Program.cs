@@ -19,13 +19,14 @@ public static class Program
 		Engine.Quit();
 	}
 
-	/// <summary>One typed command, then one frame.</summary>
+	/// <summary>One typed command, then one frame, and one more after each scene load, so the new scene starts before the next tap.</summary>
 	public static void Type(string line)
 	{
 		try
 		{
 			Command(line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
-			Engine.Frame();
+			while (Engine.Frame())
+				;
 		}
 		catch (FormatException)
 		{

@@ -112,8 +112,8 @@ namespace UnityEngine
 				Frame();
 		}
 
-		/// <summary>One frame: Start, Update, coroutines, physics and triggers, then a requested scene load.</summary>
-		public static void Frame()
+		/// <summary>One frame: Start, Update, coroutines, physics and triggers, then a requested scene load; true when a scene was loaded.</summary>
+		public static bool Frame()
 		{
 			Time.frameCount++;
 			Time.realTime += FrameTime;
@@ -151,12 +151,12 @@ namespace UnityEngine
 					Input.touches[i] = t;
 				}
 			}
-			if (pendingLevel >= 0)
-			{
-				int level = pendingLevel;
-				pendingLevel = -1;
-				Load(level);
-			}
+			if (pendingLevel < 0)
+				return false;
+			int level = pendingLevel;
+			pendingLevel = -1;
+			Load(level);
+			return true;
 		}
 
 		/// <summary>OnApplicationQuit to every script of the loaded scene.</summary>

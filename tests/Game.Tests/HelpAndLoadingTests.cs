@@ -8,7 +8,8 @@ public class HelpAndLoadingTests
 	{
 		Harness.Open("MainMenu");
 		Harness.Type("Menu MenuBt help");
-		GameObject back = GameObject.Find("BackBt"), play = GameObject.Find("PlayBt");
+		HelpCtrl help = Harness.Get<HelpCtrl>("Help");
+		GameObject back = help.backbtObj, play = help.playbtObj;
 		Harness.Type("wait 1.1", "touch 600 240", "release");
 		Assert.Equal(1, Harness.Get<UIScrollList>("HelpPages").item);
 		Assert.True(back.active);
@@ -23,7 +24,8 @@ public class HelpAndLoadingTests
 	{
 		Harness.Open("MainMenu");
 		Harness.Type("Menu MenuBt PlayBt");
-		GameObject back = GameObject.Find("BackBt"), play = GameObject.Find("PlayBt");
+		HelpCtrl help = Harness.Get<HelpCtrl>("Help");
+		GameObject back = help.backbtObj, play = help.playbtObj;
 		UIScrollList pages = Harness.Get<UIScrollList>("HelpPages");
 		Harness.Type("wait 1.1");
 		Assert.Equal(1, PlayerPrefs.GetInt("HadShowHelp", 0));
@@ -38,7 +40,8 @@ public class HelpAndLoadingTests
 		Assert.DoesNotContain("item -1", Harness.Log);
 		Assert.False(back.active || play.active);
 		Harness.Type("touch 600 240", "release", "Help MenuBt play");
-		Assert.Equal("Loading", Harness.Scene);
+		Assert.Contains("scene Loading", Harness.Log);
+		Assert.Equal("MainGame2", Harness.Scene);
 		Assert.Equal("MainGame", Loading.NextScene);
 		Assert.Equal("bottom", MenuTests.Banner());
 	}
@@ -48,8 +51,8 @@ public class HelpAndLoadingTests
 	{
 		Harness.Open("MainMenu");
 		Harness.Type("load Help");
-		GameObject back = GameObject.Find("BackBt");
-		Harness.Type("touch 600 240", "release");
+		GameObject back = Harness.Get<HelpCtrl>("Help").backbtObj;
+		Harness.Type("wait 1.1", "touch 600 240", "release");
 		Assert.True(back.active);
 	}
 

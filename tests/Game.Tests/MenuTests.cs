@@ -87,10 +87,10 @@ public class MenuTests
 		Assert.Equal("Help", Harness.Scene);
 		Assert.Equal("play", HelpCtrl.fromScene);
 		Assert.Equal("top", Banner());
-		Harness.Type("load MainMenu", "", "Menu MenuBt PlayBt");
-		Assert.Equal("Loading", Harness.Scene);
+		Harness.Type("load MainMenu", "Menu MenuBt PlayBt");
+		Assert.Contains("ad banner at top\nscene Loading", Harness.Log);
+		Assert.Equal("MainGame2", Harness.Scene);
 		Assert.Equal("MainGame", Loading.NextScene);
-		Assert.Equal("top", Banner());
 	}
 
 	[Fact]

@@ -89,7 +89,7 @@ public class PaymentAndTrackingTests
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
-		Task server = Task.Run(() => Serve(listener, lines));
+		Task.Run(() => Serve(listener, lines));
 		IWebProxy old = HttpClient.DefaultProxy;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
 		try
@@ -116,7 +116,6 @@ public class PaymentAndTrackingTests
 		{
 			HttpClient.DefaultProxy = old;
 			listener.Stop();
-			server.Wait(2000);
 		}
 	}
 }
