@@ -32,22 +32,21 @@ namespace UnityEngine
 
 		internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
 		internal static int SceneCount { get { return scenes.Count; } }
-		internal static string SceneName(int index) { return scenes[index].Key; }
 
 		/// <summary>Loads the named scene now.</summary>
 		public static void Begin(string name)
 		{
-			int index = SceneIndex(name);
-			if (index < 0)
-				Debug.Log("error: Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-			else
-				Load(index);
+			pendingLevel = -1;
+			Application.LoadLevel(name);
+			if (pendingLevel >= 0)
+				Load(pendingLevel);
 		}
 
 		internal static void RequestLoad(int index) { pendingLevel = index; }
 
 		static void Load(int index)
 		{
+			pendingLevel = -1;
 			foreach (GameObject go in objects)
 			{
 				go.inScene = false;
@@ -92,7 +91,7 @@ namespace UnityEngine
 		/// <summary>A finger goes down at the screen point; it stays until Release.</summary>
 		public static void Touch(float x, float y)
 		{
-			Input.touches.Add(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began, fingerId = Input.touches.Count });
+			Input.touches.Add(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began });
 		}
 
 		/// <summary>Every finger lifts: Ended for one frame, then gone.</summary>
@@ -153,9 +152,7 @@ namespace UnityEngine
 			}
 			if (pendingLevel < 0)
 				return false;
-			int level = pendingLevel;
-			pendingLevel = -1;
-			Load(level);
+			Load(pendingLevel);
 			return true;
 		}
 
@@ -426,22 +423,15 @@ namespace UnityEngine
 				Engine.RequestLoad(index);
 		}
 
-		public static AsyncOperation LoadLevelAsync(string name)
-		{
-			LoadLevel(name);
-			return new AsyncOperation();
-		}
+		public static void LoadLevelAsync(string name) { LoadLevel(name); }
 
 		public static void OpenURL(string url) { Debug.Log("open " + url); }
 	}
-
-	public class AsyncOperation { }
 
 	public struct Touch
 	{
 		public Vector2 position;
 		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	public static class Input

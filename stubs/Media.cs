@@ -83,10 +83,7 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer { }
 	public class CharacterController : Component { }
-	public class ParticleEmitter : Component
-	{
-		public bool emit;
-	}
+	public class ParticleEmitter : Component { }
 
 	public class TextAsset : Object
 	{

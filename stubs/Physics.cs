@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public float mass = 1;
 		public bool isKinematic;
-		public bool useGravity = true;
 
 		/// <summary>Changes the velocity by force / mass over one physics step of 0.02 s; a kinematic body takes no force.</summary>
 		public void AddForce(Vector3 force)
@@ -70,8 +69,7 @@ namespace UnityEngine
 				Rigidbody body = go.activeSelf ? go.rigidbody : null;
 				if (body == null || body.isKinematic)
 					continue;
-				if (body.useGravity)
-					body.velocity += gravity * dt;
+				body.velocity += gravity * dt;
 				go.transform.position += body.velocity * dt;
 			}
 		}
