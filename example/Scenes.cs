@@ -29,11 +29,8 @@ public static class Scenes
 		mc.gyBt = Add<UIStateToggleBtn>("GyBt", menu.transform);
 		mc.languageBt = Add<UIStateToggleBtn>("LanguageBt", menu.transform);
 		mc.editBt = Add<UIStateToggleBtn>("EditBt", menu.transform);
-		mc.cam = Add<Camera>("MenuCamera", null);
-		mc.nodeps = Add<PackedSprite>("Nodeps", menu.transform);
 		mc.panel = Panel("EditPanel");
 		mc.panels = Panels("CopyRight", "CompanyInfo", "Developers", "HelpPanel");
-		mc.blackBg = Obj("BlackBg", menu.transform);
 		mc.btas = Sound("ButtonSound", menu.transform);
 		mc.bgas = Sound("MenuMusic", menu.transform);
 		menu.AddComponent<MainMenuWQ>();
@@ -46,7 +43,6 @@ public static class Scenes
 		GameObject help = Obj("Help", null);
 		HelpCtrl hc = help.AddComponent<HelpCtrl>();
 		hc.helpuis = Add<UIScrollList>("HelpPages", help.transform);
-		hc.nodeps = Add<PackedSprite>("Nodeps", help.transform);
 		hc.backbtObj = Obj("BackBt", help.transform);
 		hc.playbtObj = Obj("PlayBt", help.transform);
 		help.AddComponent<HelpWQ>();
@@ -129,12 +125,7 @@ public static class Scenes
 		gr.arCam = cam;
 		gr.arCamT = camT;
 		gr.targetPos = camT;
-		gr.zoomCam = Add<Camera>("ZoomCamera", camT);
 		gr.shotBombT = Obj("ShotBombT", camT, new Vector3(0, -0.5f, 1)).transform;
-		gr.bombT = new Transform[] { Obj("BombT0", camT, new Vector3(-1, -0.5f, 1)).transform, Obj("BombT1", camT, new Vector3(1, -0.5f, 1)).transform };
-		gr.damagePos = new Transform[4];
-		for (int i = 0; i < 4; i++)
-			gr.damagePos[i] = Obj("DamagePos" + i, camT, new Vector3(i - 1.5f, 0, 1)).transform;
 		GameObject shoulei = Obj("Shoulei", camT, new Vector3(-0.5f, -0.5f, 1));
 		gr.shouleiSkin = shoulei.AddComponent<SkinnedMeshRenderer>();
 		gr.shouleiSkin.enabled = false;
@@ -150,7 +141,6 @@ public static class Scenes
 		gr.bloodBtAs = Sound("KitSound", null);
 		gr.headShotAs = Sound("HeadShotSound", null);
 		gr.heartAs = Sound("Heartbeat", null);
-		gr.gunAs = Sound("GunSound", null);
 
 		// The HUD, drawn by the UI camera.
 		gr.bloodBar = Add<UIProgressBar>("Life", null);
@@ -160,9 +150,7 @@ public static class Scenes
 		gr.coinLabel = Label("Coins");
 		gr.bulletNum = Label("Bullets");
 		gr.clipNum = Label("Clips");
-		gr.shockCam = Panel("Shock");
 		gr.pausePanel = Panel("Pause");
-		gr.itunePanel = Panel("Itune");
 		gr.addOnPanel = Panel("HeadShotChain");
 		gr.addOnSt = Label("Chain");
 		gr.nextLevelPanel = Panel("NextLevel");
@@ -180,24 +168,14 @@ public static class Scenes
 		Obj("ShootBt", null, new Vector3(10300, -140, 100)).AddComponent<Collider>().radius = 60;
 
 		gu.gr = gr;
-		gu.pc = pc;
 		gu.cam = cam;
 		gu.guns = new GameObject[wc.Length];
 		for (int i = 0; i < wc.Length; i++)
 			gu.guns[i] = wc[i].thisGun;
-		gu.buttle = Obj("BulletGroup", camT);
-		gu.shootT = Obj("ShootPoint", camT, new Vector3(0.5f, -0.5f, 2)).transform;
 		gu.muzzle = muzzle;
 		gu.muzzleT = muzzle.transform;
 		gu.allBlood = Obj("AllBlood", null);
 		gu.allPoison = Obj("AllPoison", null);
-		gu.bloodSpots = new PackedSprite[3];
-		gu.poisonSpots = new PackedSprite[3];
-		for (int i = 0; i < 3; i++)
-		{
-			gu.bloodSpots[i] = Add<PackedSprite>("BloodSpot" + i, gu.allBlood.transform);
-			gu.poisonSpots[i] = Add<PackedSprite>("PoisonSpot" + i, gu.allPoison.transform);
-		}
 
 		// The world: the ground far below the horizon (a sphere, as every collider here), the
 		// spawn points ahead of the camera, and the lid that flies off where the first monsters climb out.
@@ -234,7 +212,6 @@ public static class Scenes
 		gr.m10 = pools[10];
 
 		gr.bombEffect = Effects<Bomb>("Blast", 5);
-		gr.stoneEffect = Effects<Bomb>("StoneBlast", 1)[0];
 		gr.bulletEffect = Effects<Bullet>("GroundHit", 10);
 		gr.bulletEffect_Body = Effects<Bullet>("BodyHit", 10);
 		gr.bulletEffect_Head = Effects<Bullet>("HeadHit", 10);
@@ -300,8 +277,6 @@ public static class Scenes
 		m.af.target = player;
 		m.af.aim = player;
 		m.sk = go.AddComponent<Seeker>();
-		m.cc = go.AddComponent<CharacterController>();
-		m.pe = go.AddComponent<ParticleEmitter>();
 		m.monAs = go.AddComponent<AudioSource>();
 		m.monsAc = Clips(3);
 		m.walk = "walk";
@@ -318,9 +293,7 @@ public static class Scenes
 		m.hb.blood = Obj("Blood", m.HeadBlood.transform);
 		m.bloodSlider = Add<UISlider>(name + "Blood", go.transform);
 		m.bloodSlider.transform.localPosition = new Vector3(0, 6, 0);
-		m.throwObject = Obj("ThrowPoint", go.transform, new Vector3(1, 3, 1)).transform;
 		m.hand1 = Obj("Hand1", go.transform, new Vector3(2, 3, 0)).transform;
-		m.hand2 = Obj("Hand2", go.transform, new Vector3(-2, 3, 0)).transform;
 		GameObject head = Obj("Head", go.transform, new Vector3(0, 4, 0));
 		head.AddComponent<Collider>().radius = 1.5f;
 		head.AddComponent<HeadAttack>().mc = m;
