@@ -224,8 +224,9 @@ public static class Scenes
 		}
 		gr.grenades = Pool("Grenade", 5, gr);
 		gr.bombs = Pool("Rocket", 5, gr);
-		gr.stones = Pool("ThrowObject", 5, null);
-		gr.poisons = Pool("ThrowObject", 5, null);
+		gr.stones = Pool("ThrowObject", 5, gr);
+		gr.poisons = Pool("ThrowObject", 5, gr);
+		gr.stoneEffect = Effects<Bomb>("StoneHit", 1)[0];
 
 		Add<DXCtrl>("DXCtrl", null);
 		Add<MainGame2WQ>("MainGame2WQ", null);
@@ -245,15 +246,14 @@ public static class Scenes
 		w.ass = holder.AddComponent<AudioSource>();
 		w.asc = Clips(5);
 		w.attackForce = 10 + 5 * i;
-		w.shootGap = 0.2f;
+		// A rocket lives up to 3 s and the pool holds five: rocket guns fire once a second.
+		w.shootGap = i == 5 || i == 9 ? 1 : 0.2f;
 		w.originalBulletAndClips = new Vector2(30, 3);
 		w.thisGun = Obj("Gun" + i, holder.transform);
 		w.shootT = Obj("ShootT", w.thisGun.transform, new Vector3(0, 0, 1)).transform;
 		// Turned so that -right points ahead: gun 5 fires its rockets along the muzzle's -right.
 		w.shootT.localRotation = Quaternion.LookRotation(Vector3.right);
 		w.shootT0 = Obj("ShootT0", w.thisGun.transform, new Vector3(0, 0, 1.5f)).transform;
-		w.dbc = Add<DrawBeamCtrl>("Beam", w.thisGun.transform);
-		w.dbc.endT = w.shootT0;
 		w.thisGun.SetActiveRecursively(false);
 		return w;
 	}
@@ -321,10 +321,10 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// n inactive thrown objects with a kinematic rigidbody and a collider; given gr, they are
-	/// grenades or rockets (mass 2) that explode.
+	/// n inactive thrown objects with a kinematic rigidbody and a collider: the monsters' stones
+	/// and poisons, or grenades and rockets (mass 2) that explode.
 	/// </summary>
-	static Transform[] Pool(string name, int n, GameRef bombGr)
+	static Transform[] Pool(string name, int n, GameRef gr)
 	{
 		Transform[] t = new Transform[n];
 		for (int i = 0; i < n; i++)
@@ -333,10 +333,12 @@ public static class Scenes
 			Rigidbody rb = go.AddComponent<Rigidbody>();
 			rb.isKinematic = true;
 			go.AddComponent<Collider>().radius = 1;
-			if (bombGr != null)
+			if (name == "ThrowObject")
+				go.AddComponent<ThrowObjectCtrl>().gr = gr;
+			else
 			{
 				rb.mass = 2;
-				go.AddComponent<BombExplode>().gr = bombGr;
+				go.AddComponent<BombExplode>().gr = gr;
 			}
 			go.active = false;
 			t[i] = go.transform;

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// On each thrown grenade and rocket: when it touches a monster or its fuse runs out, it plays
-/// a free bomb effect, hits every live monster within 30 units and goes back to its pool.
+/// On each thrown grenade and rocket: when it touches a monster or the ground, or its fuse runs
+/// out, it plays a free bomb effect, hits every live monster within 30 units and goes back to its
+/// pool.
 /// </summary>
 public class BombExplode : MonoBehaviour {
 	public GameRef gr;
@@ -20,7 +21,7 @@ public class BombExplode : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.tag == "monster")
+		if (other.tag == "monster" || other.name == "Ground")
 		{
 			Explode();
 		}

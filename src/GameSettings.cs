@@ -9,8 +9,9 @@ public class GameSettings {
 	public static Game_Type game_Type;
 	// x sound effects, y music, 1 on or 0 off; MenuCtrl saves them under AudioVolume and MusicVolume.
 	public static Vector2 musicVolume = new Vector2(PlayerPrefs.GetFloat("AudioVolume", 1f), PlayerPrefs.GetFloat("MusicVolume", 1f));
-	// The two equipped guns as indices into GameRef.wc; -1 is an empty slot.
-	public static Vector2 EquipGunsID = new Vector2(0, 1);
+	// The two equipped guns as indices into GameRef.wc, as StoreCtrl saves them (0 and 1 when
+	// nothing is saved); -1 is an empty slot.
+	public static Vector2 EquipGunsID = new Vector2(PlayerPrefs.GetInt("EquipGunsID_X", 0), PlayerPrefs.GetInt("EquipGunsID_Y", 1));
 
 	// This round's figures; PlayerCtrl.Awake sets them back when a game scene starts.
 	public static int game_Level = 1;

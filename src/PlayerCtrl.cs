@@ -32,11 +32,20 @@ public class PlayerCtrl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each hit takes 10 of the 100 life; the heartbeat starts at 30 or less.
+	/// Each hit takes 10 of the 100 life, held at 0; the heartbeat starts at 30 or less. The hit
+	/// that takes the last life ends the round; later hits find it over.
 	/// </summary>
 	public void Attacked(int n)
 	{
+		if (GameSettings.game_Life <= 0)
+		{
+			return;
+		}
 		GameSettings.game_Life -= 10 * n;
+		if (GameSettings.game_Life < 0)
+		{
+			GameSettings.game_Life = 0;
+		}
 		gr.bloodBar.Value = GameSettings.game_Life / 100f;
 		gr.bloodScreen.Play();
 		if (GameSettings.game_Life <= 30 && !gr.heartAs.isPlaying)
@@ -45,7 +54,6 @@ public class PlayerCtrl : MonoBehaviour {
 		}
 		if (GameSettings.game_Life <= 0)
 		{
-			GameSettings.game_Life = 0;
 			Application.LoadLevel("End");
 		}
 	}

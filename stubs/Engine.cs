@@ -14,7 +14,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 30f;
+		internal const float FrameTime = 1f / 30f;
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
@@ -309,9 +309,7 @@ namespace UnityEngine
 			List<Collider> colliders = new List<Collider>();
 			foreach (GameObject go in objects)
 				if (go.activeSelf)
-					foreach (Collider c in go.components.OfType<Collider>())
-						if (c.enabled)
-							colliders.Add(c);
+					colliders.AddRange(go.components.OfType<Collider>());
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
@@ -397,7 +395,7 @@ namespace UnityEngine
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; internal set; }
 		public static float timeScale = 1;
-		public static int frameCount { get; internal set; }
+		internal static int frameCount { get; set; }
 	}
 
 	public static class Application
@@ -472,9 +470,9 @@ namespace UnityEngine
 	public class WaitForFixedUpdate { }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum PlayMode { StopSameLayer, StopAll }
-	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum PlayMode { StopAll }
+	public enum WrapMode { Default, Loop }
+	public enum TouchPhase { Began, Stationary, Ended }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }

@@ -57,23 +57,51 @@ namespace UnityEngine
 		public float length = 1;
 	}
 
-	/// <summary>Plays nothing aloud: it is playing for its clip's length of real time.</summary>
+	/// <summary>Plays nothing aloud: it is playing for its clip's length of real time; a start and a change of volume print one line each.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
+		float level = 1;
 		double started = double.MinValue;
 
-		public void Play() { started = Time.realTime; }
+		public float volume
+		{
+			get { return level; }
+			set
+			{
+				if (value != level)
+					Debug.Log("volume " + name + " = " + value);
+				level = value;
+			}
+		}
+
+		public void Play()
+		{
+			started = Time.realTime;
+			Debug.Log("sound " + name + " plays, volume " + level);
+		}
+
 		public void Stop() { started = double.MinValue; }
 		public bool isPlaying { get { return clip != null && Time.realTime - started < clip.length; } }
 	}
 
 	public class Texture : Object { }
 
+	/// <summary>A change of its texture prints one line, as the skin on screen changes.</summary>
 	public class Material : Object
 	{
-		public Texture mainTexture;
+		Texture texture;
+
+		public Texture mainTexture
+		{
+			get { return texture; }
+			set
+			{
+				if (value != texture)
+					Debug.Log("texture " + name + " = " + value);
+				texture = value;
+			}
+		}
 	}
 
 	public class Renderer : Component

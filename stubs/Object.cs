@@ -104,7 +104,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
@@ -206,8 +205,6 @@ namespace UnityEngine
 			if (dir.magnitude > 1e-5f)
 				rotation = Quaternion.LookRotation(dir);
 		}
-
-		public void LookAt(Transform target) { LookAt(target.position); }
 
 		/// <summary>This object and all below it, parents first.</summary>
 		internal List<GameObject> Tree()

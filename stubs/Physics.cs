@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public float radius = 0.5f;
-		public bool enabled = true;
 	}
 
 	public class Rigidbody : Component
@@ -29,7 +28,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		internal static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		/// <summary>The nearest active collider that the ray enters within distance.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
@@ -47,8 +46,6 @@ namespace UnityEngine
 				if (go.activeSelf)
 					foreach (Collider c in go.components.OfType<Collider>())
 					{
-						if (!c.enabled)
-							continue;
 						Vector3 oc = ray.origin - c.transform.position;
 						float b = Vector3.Dot(oc, ray.direction);
 						float inside = Vector3.Dot(oc, oc) - c.radius * c.radius;

@@ -62,12 +62,6 @@ namespace UnityEngine
 			values.Remove(key);
 			Save();
 		}
-
-		public static void DeleteAll()
-		{
-			values.Clear();
-			Save();
-		}
 	}
 
 	public static class Resources
@@ -97,7 +91,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return request.IsCompleted; } }
+		internal bool isDone { get { return request.IsCompleted; } }
 
 		/// <summary>The body, or empty when the request failed or is not done.</summary>
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }

@@ -22,7 +22,7 @@ public class AboutTests
 		}
 	}
 
-	[Fact] // the car idles at 0.9 speed, plays its sounds and swaps its skins
+	[Fact] // the car idles at 0.9 speed, plays its sounds and swaps its skins, and CloseAll puts them back
 	public void TheCarPlaysSoundsAndSwapsSkins()
 	{
 		Harness.Open("About");
@@ -30,20 +30,9 @@ public class AboutTests
 		Assert.Equal(0.9f, car.anim1["idle"].speed);
 		Assert.True(car.anim1.IsPlaying("idle"));
 		Assert.True(car.anim2.IsPlaying("carCheck"));
-		Harness.Type("Car Run1");
-		Assert.True(car.audios[0].isPlaying);
-		Assert.False(car.audios[1].isPlaying);
-		Harness.Type("Car Run2");
-		Assert.True(car.audios[1].isPlaying);
-		Assert.False(car.audios[2].isPlaying);
-		for (int i = 0; i < 3; i++)
-		{
-			Harness.Type("Car Open" + (i + 1));
-			Assert.Equal("NewSkin" + i, car.carMt[i].mainTexture.name);
-		}
-		Assert.True(car.audios[2].isPlaying);
-		Harness.Type("Car CloseAll");
-		for (int i = 0; i < 3; i++)
-			Assert.Equal("Skin" + i, car.carMt[i].mainTexture.name);
+		Harness.Type("Car Run1", "Car Run2", "Car Open1", "Car Open2", "Car Open3", "Car CloseAll");
+		Assert.Contains("sound Wheels plays, volume 1\nsound Horn plays, volume 1\n"
+			+ "texture Car0 = NewSkin0\nsound Switch plays, volume 1\ntexture Car1 = NewSkin1\nsound Switch plays, volume 1\n"
+			+ "texture Car2 = NewSkin2\nsound Switch plays, volume 1\ntexture Car0 = Skin0\ntexture Car1 = Skin1\ntexture Car2 = Skin2", Harness.Log.Replace("\r", ""));
 	}
 }

@@ -55,24 +55,4 @@ public class HelpAndLoadingTests
 		Harness.Type("wait 1.1", "touch 600 240", "release");
 		Assert.True(back.active);
 	}
-
-	[Fact] // job 4
-	public void LoadingStartsTheRoundForAGameRequest()
-	{
-		Harness.Open("MainMenu");
-		PlayerPrefs.SetInt("HadShowHelp", 1);
-		Harness.Type("Menu MenuBt PlayBt", "");
-		Assert.Equal("MainGame2", Harness.Scene);
-		Assert.Equal("bottom", MenuTests.Banner());
-	}
-
-	[Fact]
-	public void LoadingDoesNothingForAnotherRequest()
-	{
-		Harness.Open("Loading");
-		Loading.NextScene = "Store";
-		Harness.Type("load Loading", "", "wait 1");
-		Assert.Equal("Loading", Harness.Scene);
-		Assert.Null(MenuTests.Banner());
-	}
 }

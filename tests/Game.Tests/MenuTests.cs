@@ -24,8 +24,8 @@ public class MenuTests
 		Assert.Equal(0f, GameSettings.musicVolume.y);
 		Assert.Equal(1, Toggle("AudioBt").state);
 		Assert.Equal(1, Toggle("MusicBt").state);
-		Assert.Equal(0f, Harness.Get<AudioSource>("MenuMusic").volume);
-		Assert.Equal(0f, Harness.Get<AudioSource>("ButtonSound").volume);
+		Assert.Contains("volume ButtonSound = 0", Harness.Log);
+		Assert.Contains("volume MenuMusic = 0", Harness.Log);
 		Assert.Equal(0f, PlayerPrefs.GetFloat("AudioVolume", 1));
 		Assert.Equal(0f, PlayerPrefs.GetFloat("MusicVolume", 1));
 	}
@@ -79,7 +79,7 @@ public class MenuTests
 		Assert.True(log.IndexOf("English") >= 0 && log.IndexOf("China") > log.IndexOf("English"));
 	}
 
-	[Fact] // job 2
+	[Fact] // jobs 2 and 4
 	public void PlayGoesThroughHelpOnlyTheFirstTime()
 	{
 		Harness.Open("MainMenu");
@@ -94,14 +94,10 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void HelpAndStoreButtons()
+	public void TheStoreButton()
 	{
 		Harness.Open("MainMenu");
-		Harness.Type("Menu MenuBt help");
-		Assert.Equal("Help", Harness.Scene);
-		Assert.Equal("help", HelpCtrl.fromScene);
-		Assert.Equal("top", Banner());
-		Harness.Type("load MainMenu", "", "Menu MenuBt store");
+		Harness.Type("Menu MenuBt store");
 		Assert.Equal("Store", Harness.Scene);
 		Assert.Equal("bottom", Banner());
 	}

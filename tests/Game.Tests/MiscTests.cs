@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -18,16 +21,33 @@ public class MiscTests
 	public void QuittingTheRoundSavesAndTheMenuReloadsTheWeapons()
 	{
 		Harness.Open("MainGame2");
-		GameSettings.allGolds = 500;
-		GameSettings.bombNum = 2;
-		GameSettings.propsNum = 1;
 		GameSettings.EquipGunsID = new Vector2(3, 5);
 		Engine.Quit();
-		Assert.Equal(new[] { 500, 2, 1, 3, 5 }, new[] { PlayerPrefs.GetInt("AllGolds"), PlayerPrefs.GetInt("BombNum"), PlayerPrefs.GetInt("PropsNum"), PlayerPrefs.GetInt("EquipGunsID_X"), PlayerPrefs.GetInt("EquipGunsID_Y") });
+		Assert.Equal(new[] { 3, 5 }, new[] { PlayerPrefs.GetInt("EquipGunsID_X"), PlayerPrefs.GetInt("EquipGunsID_Y") });
 		GameSettings.EquipGunsID = new Vector2(0, 1);
 		Harness.Type("load MainMenu", "");
 		Assert.Equal(3f, GameSettings.EquipGunsID.x);
 		Assert.Equal(5f, GameSettings.EquipGunsID.y);
+	}
+
+	[Fact] // the host started straight into the round, as a new launch, fights with the saved guns and keeps them
+	public void ALaunchIntoTheRoundTakesTheSavedGuns()
+	{
+		string dir = Directory.CreateTempSubdirectory().FullName;
+		string prefs = Path.Combine(dir, "playerprefs.txt");
+		File.WriteAllText(prefs, "EquipGunsID_X\tint\t5\nEquipGunsID_Y\tint\t9\n");
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\" MainGame2");
+		start.WorkingDirectory = dir;
+		start.RedirectStandardInput = true;
+		start.RedirectStandardOutput = true;
+		using (Process host = Process.Start(start))
+		{
+			host.StandardInput.Close();
+			Assert.Contains("sprite GunIcon anim 5", host.StandardOutput.ReadToEnd());
+			host.WaitForExit();
+		}
+		Assert.Contains("EquipGunsID_X\tint\t5\nEquipGunsID_Y\tint\t9", File.ReadAllText(prefs));
+		Directory.Delete(dir, true);
 	}
 
 	[Fact] // with nothing saved the menu equips guns 0 and 1

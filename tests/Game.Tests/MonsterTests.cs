@@ -26,20 +26,40 @@ public class MonsterTests
 		Assert.Equal(80, GameSettings.game_Life);
 	}
 
-	[Fact]
+	static bool InPool(Transform t) { return !t.gameObject.active && t.rigidbody.isKinematic && t.tag == "Untagged"; }
+
+	[Fact] // a throw that lands on the ground, is shot down or reaches the player goes back to its pool
 	public void KindsFourAndEightThrowFromAfar()
 	{
 		Harness.Open("MainGame2");
 		GameRef gr = Harness.Get<GameRef>("GameRef");
+		gr.sc.StopAllCoroutines();
 		RoundTests.Put(8, 0, 0, 100).af.canMove = false;
-		RoundTests.Put(8, 1, 20, 20).af.canMove = false;
+		RoundTests.Put(8, 1, -40, 100).af.canMove = false;
+		RoundTests.Put(8, 2, 20, 20).af.canMove = false;
 		RoundTests.Put(4, 0, -30, 100).af.canMove = false;
 		Harness.Type("wait 1.9");
-		Assert.Single(gr.poisons, p => p.gameObject.active && !p.rigidbody.isKinematic && p.tag == "Stone");
+		Transform poison = gr.poisons.Single(p => p.gameObject.active && !p.rigidbody.isKinematic && p.tag == "Stone");
 		Assert.Single(gr.stones, s => s.gameObject.active && s.parent == ((MonsterCtrl)gr.m8[0]).hand1);
-		Harness.Type("wait 2.3");
-		Transform stone = gr.stones.Single(s => s.gameObject.active);
+		Assert.Equal(2, gr.stones.Count(s => s.gameObject.active));
+		// A poison that misses falls on the ground.
+		poison.rigidbody.velocity = new Vector3(0, -40, 0);
+		Harness.Type("wait 0.3");
+		Assert.True(InPool(poison));
+		Assert.True(gr.stoneEffect.child.active);
+		Harness.Type("wait 2");
+		Transform stone = gr.stones[0], other = gr.stones[1];
 		Assert.True(stone.parent == null && stone.tag == "Stone" && stone.rigidbody.velocity.z < -30);
+		// Shot down: aimed where it will be after the frame of the look.
+		Vector3 p = stone.position + (stone.rigidbody.velocity + new Vector3(0, -9.81f, 0) / 30) / 30;
+		Harness.Type("look " + p.x + " " + p.y + " " + p.z, "touch 700 100", "release");
+		Assert.True(InPool(stone) && gr.stoneEffect.child.active);
+		Assert.DoesNotContain("no receiver", Harness.Log);
+		Assert.Equal(100, GameSettings.game_Life);
+		Harness.Type("wait 2");
+		Assert.True(InPool(other));
+		Assert.Equal(90, GameSettings.game_Life);
+		Assert.Contains("bar Life = 0.9", Harness.Log);
 	}
 
 	[Fact]

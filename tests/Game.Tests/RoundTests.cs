@@ -133,27 +133,22 @@ public class RoundTests
 		Assert.Equal(new int[] { 55, 1, 2 }, new int[] { PlayerPrefs.GetInt("AllGolds"), PlayerPrefs.GetInt("BombNum"), PlayerPrefs.GetInt("PropsNum") });
 	}
 
-	[Fact]
+	[Fact] // job 12: the heartbeat at 30 or less; life and its bar held at 0 when two hits end the round
 	public void MonsterHitsLowerLifeUntilTheEndScene()
 	{
 		Harness.Open("MainGame2");
 		GameRef gr = Harness.Get<GameRef>("GameRef");
-		Put(1, 0, 0, 12);
-		Harness.Type("wait 3");
-		Assert.Equal(90, GameSettings.game_Life);
-		Assert.Equal(0.9f, gr.bloodBar.Value, 3);
-		Assert.False(gr.heartAs.isPlaying);
-		for (int i = 0; i < 6; i++)
-			gr.pc.Attacked();
-		Assert.Equal(30, GameSettings.game_Life);
-		Assert.True(gr.heartAs.isPlaying);
-		Harness.Type("GameUI Bloodbt_Click");
-		Assert.False(gr.heartAs.isPlaying);
-		Assert.Equal(80, GameSettings.game_Life);
-		gr.pc.Attacked(7);
-		Assert.Equal("MainGame2", Harness.Scene);
 		gr.pc.Attacked(2);
+		Assert.False(gr.heartAs.isPlaying);
+		gr.pc.Attacked(7);
+		Harness.Type("");
+		Assert.Equal("MainGame2", Harness.Scene);
+		Assert.Contains("bar Life = 0.1\nsound Heartbeat plays, volume 1", Harness.Log.Replace("\r", ""));
+		gr.pc.Attacked(2);
+		gr.pc.Attacked();
 		Assert.Equal(0, GameSettings.game_Life);
+		Assert.Equal(0, gr.bloodBar.Value);
+		Assert.DoesNotContain("bar Life = -", Harness.Log);
 		Harness.Type("");
 		Assert.Equal("End", Harness.Scene);
 	}

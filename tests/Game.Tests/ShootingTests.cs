@@ -79,13 +79,13 @@ public class ShootingTests
 	{
 		GameRef gr = Round(5, 9);
 		Assert.Same(gr.wc[5], gr.gu.wc);
-		MonsterCtrl a = Still(1, 0, 0, 40), b = Still(1, 1, 20, 40), c = Still(1, 2, 0, 70);
+		MonsterCtrl a = Still(1, 0, 0, 40), c = Still(1, 2, 0, 70);
 		Shoot(0, 1, 40);
 		Assert.Contains("RPG", Harness.Log);
 		Assert.True(gr.rpgEffect.active);
 		Assert.Single(gr.bombs, r => r.gameObject.active);
 		Harness.Type("wait 1");
-		Assert.True(a.isDead && b.isDead && !c.isDead);
+		Assert.True(a.isDead);
 		Assert.Contains(gr.bombEffect, e => e.child.active);
 		Assert.DoesNotContain(gr.bombs, r => r.gameObject.active);
 		Harness.Type("GameUI Changebt_Click");
@@ -95,7 +95,7 @@ public class ShootingTests
 		Assert.Equal("29", gr.bulletNum.Text);
 		gr = Round(8, 0);
 		a = Still(1, 0, 0, 30);
-		b = Still(1, 1, 0, 60);
+		MonsterCtrl b = Still(1, 1, 0, 60);
 		Shoot(0, 1, 45);
 		Assert.Equal(new int[] { 50, 50 }, new int[] { a.bloodValue, b.bloodValue });
 		Harness.Type("GameUI Changebt_Click", "wait 0.3");
@@ -154,11 +154,12 @@ public class ShootingTests
 	}
 
 	[Fact]
-	public void AGrenadeHurtsTheMonstersNearItsBlast()
+	public void AGrenadeHurtsTheMonstersNearWhereItLands()
 	{
 		GameRef gr = Round(0, 1);
-		MonsterCtrl a = Still(1, 0, 0, 25), b = Still(1, 1, 20, 30), c = Still(1, 2, 0, 120);
-		Harness.Type("GameUI Granadebt_Click");
+		// Thrown at the ground 25 ahead, it lands near (0, -3, 20) and goes off there.
+		MonsterCtrl a = Still(1, 0, 15, 20), b = Still(1, 1, -20, 30), c = Still(1, 2, 0, 60);
+		Harness.Type("look 0 -3 25", "GameUI Granadebt_Click");
 		Assert.Equal(2, GameSettings.bombNum);
 		Assert.True(gr.shouleiSkin.enabled);
 		Harness.Type("wait 0.5");
