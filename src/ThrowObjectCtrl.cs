@@ -30,8 +30,7 @@ public class ThrowObjectCtrl : MonoBehaviour {
 		}
 		else if (other.name == "Ground")
 		{
-			gr.stoneEffect.Init(transform.position);
-			BackToPool();
+			Killed();
 		}
 	}
 
