@@ -695,13 +695,20 @@ GameSettings.EquipGunsID.x != -1)
 				break;
 			}
 		}
-		// When every grenade is active, ts stays null and this line throws, ending the throw with
-		// the gun still hidden.
-		ts.rotation = gr.shotBombT.rotation;
-		ts.position = gr.shotBombT.position;
-		ts.gameObject.SetActiveRecursively(true);
-		ts.rigidbody.isKinematic = false;
-		ts.rigidbody.AddForce(gr.shotBombT.forward * 5000);
+		// When every grenade is still active none leaves, and the grenade counted for this throw
+		// is given back; the gun comes back either way.
+		if (ts == null)
+		{
+			GameSettings.bombNum++;
+		}
+		else
+		{
+			ts.rotation = gr.shotBombT.rotation;
+			ts.position = gr.shotBombT.position;
+			ts.gameObject.SetActiveRecursively(true);
+			ts.rigidbody.isKinematic = false;
+			ts.rigidbody.AddForce(gr.shotBombT.forward * 5000);
+		}
 		yield return new WaitForSeconds(gr.shouleiAnim["shoulei"].length/2);
 		gr.shouleiSkin.enabled = false;
 		wc.gunAnim.Play("Show");
@@ -718,6 +725,12 @@ GameSettings.EquipGunsID.x != -1)
 				ts = bomb;
 				break;
 			}
+		}
+		// When every rocket is still out none is fired, and the round counted for it is given back.
+		if (ts == null)
+		{
+			wc.BulletAndClips = new Vector2(wc.bulletAndClips.x + 1, wc.bulletAndClips.y);
+			yield break;
 		}
 		ts.position = wc.shootT0.position;
 		ts.gameObject.SetActiveRecursively(true);

@@ -16,7 +16,7 @@ public class MainMenuWQ : MonoBehaviour {
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				string i = (string)jo.Call<string>("setAdViewTop");
+				int i = (int)jo.Call<int>("setAdViewTop");
 			}
 		}
 	}

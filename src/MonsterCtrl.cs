@@ -120,7 +120,6 @@ public class MonsterCtrl : MonsterBase {
 
 		}
 
-		StartCoroutine(AlwaysAudio());
 		switch(GameSettings.game_Type){
 		case GameSettings.Game_Type.normal:
 			if(tag != "monster")
@@ -175,6 +174,8 @@ public class MonsterCtrl : MonsterBase {
 			bloodSlider.Value = bloodValue;
 			break;
 		}
+		// Started once isDead is cleared, so a pooled monster that died before growls again.
+		StartCoroutine(AlwaysAudio());
 
 		if(id == 1 || id == 2 || id == 6 || id == 9 || id == 10){
 			if(!Loading.isAr){
@@ -219,7 +220,7 @@ public class MonsterCtrl : MonsterBase {
 			af.speed = speed * gr.addSpeed;
 			coins = originalCoins;
 			attackValue = originalAttackValue;
-			bloodSlider.Value = bloodValue;
+			bloodSlider.Value = ((float)bloodValue/(float)originalBloodValue);
 	}
 	public override void Attacked(int consume) {
 		bloodValue -= consume;
@@ -513,7 +514,7 @@ public class MonsterCtrl : MonsterBase {
 			yield return new WaitForSeconds(0.3f);
 		}
 
-		af.speed = originalSpeed;
+		af.speed = speed * gr.addSpeed;
 		thisAnim.Play(walk,PlayMode.StopAll);
 		if(id == 8){
 			thisAnim.Play("walk");	
@@ -603,13 +604,15 @@ public class MonsterCtrl : MonsterBase {
 				thisAnim.Play(attack1);
 				yield return new WaitForSeconds(0.8f);
 				// Takes the first inactive pooled stone. If every stone is active, the one used
-				// last is thrown again.
+				// last is thrown again, or the first of the pool before this monster's first throw.
 				foreach(Transform stone in gr.stones){
 					if(!stone.gameObject.active){
 						throwit0 = stone;
 						break;
 					}
 				}
+				if(throwit0 == null)
+					throwit0 = gr.stones[0];
 
 				throwit0.gameObject.SetActiveRecursively(true);
 				throwit0.position = new Vector3(thisT.position.x,20,thisT.position.z);
@@ -628,7 +631,7 @@ public class MonsterCtrl : MonsterBase {
 				// shorter than 3 s gives a negative wait, which returns on the next frame.
 				yield return new WaitForSeconds(thisAnim["attack1"].length-3f);
 
-				af.speed = speed;
+				af.speed = speed * gr.addSpeed;
 				isThrow = false;
 				thisAnim.Play(walk);
 			}
@@ -654,6 +657,8 @@ public class MonsterCtrl : MonsterBase {
 						break;
 					}
 				}
+				if(throwit == null)
+					throwit = gr.poisons[0];
 				throwit.position = hand1.position;
 				throwit.gameObject.SetActiveRecursively(true);
 
@@ -666,7 +671,7 @@ public class MonsterCtrl : MonsterBase {
 				throwit.rigidbody.AddForce(dir * 40);
 				yield return new WaitForSeconds(thisAnim["attack2"].length-0.5f);
 
-				af.speed = speed;
+				af.speed = speed * gr.addSpeed;
 				isThrow = false;
 				thisAnim.Play(walk);
 			}

@@ -3,7 +3,7 @@ using System.Collections;
 using System.IO;//引用此组件能读取文本
 /// <summary>
 /// Runs one level's wave at a time. Start equips the guns and begins the first wave, and
-/// RemoveMonster starts the next wave once the list of live monsters is empty.
+/// RemoveMonster starts the next wave once the wave is out and the list of live monsters is empty.
 /// </summary>
 public class SpawnCtrl : MonoBehaviour
 {
@@ -16,9 +16,11 @@ public class SpawnCtrl : MonoBehaviour
     public MonsterBase[] mb;
     private float coefficient;
     private MonsterBase m;
+    // True while a wave is still coming out, so clearing the list then does not end the level.
+    private bool spawning;
     /// <summary>
     /// Holds every monster spawned or restored that RemoveMonster has not yet taken out. Its count
-    /// reaching zero is what ends a level.
+    /// reaching zero, once the whole wave is out, is what ends a level.
     /// </summary>
     public ArrayList monsters = new ArrayList();
 	MonKindNumByLevel mknbl = new MonKindNumByLevel();
@@ -191,6 +193,7 @@ public class SpawnCtrl : MonoBehaviour
     {
         // Stat multiplier sqrt(level*0.1+0.9). Level 1 gives 1.0, and level 10 gives sqrt(1.9),
         // about 1.378, so a base health of 100 becomes 137.
+        spawning = true;
         coefficient = Mathf.Sqrt(GameSettings.game_Level * 0.1f + 0.9f);
 
 		int nextLevel = 0;
@@ -434,6 +437,9 @@ public class SpawnCtrl : MonoBehaviour
 				}
 			}
 		}
+		// The whole wave is out; if it was already cleared, this starts the next level.
+		spawning = false;
+		RemoveMonster(null);
 	}
 
 	// MonsterData1.txt 文件工作表中读取每关刷新的怪物的种类及数量
@@ -542,11 +548,11 @@ public class SpawnCtrl : MonoBehaviour
 	// 怪物死亡后将其从列表中移除，全部移除后进入下一关
 	public void RemoveMonster( MonsterBase mm )
     {
-        // The level advances only when this removal empties the list. Removing a monster that is
-        // not in the list still triggers the check.
+        // The level advances only when the list is empty and the wave is out. Removing a monster
+        // that is not in the list still triggers the check.
         monsters.Remove( mm );
         
-        if( monsters.Count == 0 )
+        if( monsters.Count == 0 && !spawning )
         {
             GameSettings.game_Level++;
             StartCoroutine( SpawnMonster() );

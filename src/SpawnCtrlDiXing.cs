@@ -12,6 +12,8 @@ public class SpawnCtrlDiXing : MonoBehaviour
     public MonsterBase[] mb;
     private float coefficient;
     private MonsterBase m;
+    // True while a wave is still coming out, so clearing the list then does not end the level.
+    private bool spawning;
     public ArrayList monsters = new ArrayList();
 	MonKindNumByLevel mknbl = new MonKindNumByLevel();
 	private float minx = -90f, maxx = 90f, minz = 31f, maxz = 180f;
@@ -171,6 +173,7 @@ public class SpawnCtrlDiXing : MonoBehaviour
     IEnumerator SpawnMonster()
     {
         // sqrt(level*0.1+0.9). Level 1 gives 1.0, and level 10 gives about 1.378.
+        spawning = true;
         coefficient = Mathf.Sqrt(GameSettings.game_Level * 0.1f + 0.9f);
 
 		int nextLevel = 0;
@@ -282,6 +285,9 @@ public class SpawnCtrlDiXing : MonoBehaviour
 				}
 			}
 		}
+		// The whole wave is out; if it was already cleared, this starts the next level.
+		spawning = false;
+		RemoveMonster(null);
 	}
 
 	// MonsterData1.txt 文件工作表中读取每关刷新的怪物的种类及数量
@@ -385,11 +391,11 @@ public class SpawnCtrlDiXing : MonoBehaviour
 	// 怪物死亡后将其从列表中移除，全部移除后进入下一关
 	public void RemoveMonster( MonsterBase mm )
     {
-        // A new wave starts only when this call leaves the list empty. The level is incremented
+        // A new wave starts only when the list is empty and the wave is out. The level is incremented
         // first, so the banner shows the new level.
         monsters.Remove( mm );
         
-        if( monsters.Count == 0 )
+        if( monsters.Count == 0 && !spawning )
         {
             GameSettings.game_Level++;
             StartCoroutine( SpawnMonster() );

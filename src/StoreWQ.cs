@@ -16,7 +16,7 @@ public class StoreWQ : MonoBehaviour {
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				string i = (string)jo.Call<string>("setAdViewBottom");
+				int i = (int)jo.Call<int>("setAdViewBottom");
 			}
 		}
 	}

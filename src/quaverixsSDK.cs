@@ -30,7 +30,7 @@ public class quaverixsSDK : MonoBehaviour
     public System.Collections.IEnumerator Login(string gtype, string gplatform)
     {
         string url = "&uphone=" + "&smkimsi=" + "&uipadrr=" + uIPAdrs + "&gtype=" + gtype + "&gplatform=" + gplatform + "&gnmacaddr=" + gNameAndMac + "&profit=0";
-        string loginurl = URL_Login + appName + url;
+        string loginurl = URL_Login + "?gname=" + appName + url;
         Debug.Log(loginurl);
 
         WWW www = new WWW(loginurl);
@@ -50,7 +50,7 @@ public class quaverixsSDK : MonoBehaviour
         string currentdate = currentDate.ToString();
         
         Debug.Log(currentdate);
-        WWW www = new WWW(URL_UseTimes + gNameAndMac + "&" + currentdate);  //用在线时长
+        WWW www = new WWW(URL_UseTimes + gNameAndMac + "&usetime=" + Uri.EscapeDataString(currentdate));  //用在线时长
         yield return www;
       
         

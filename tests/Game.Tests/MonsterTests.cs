@@ -15,6 +15,10 @@ public class MonsterTests
 		float d = Dist(m);
 		Harness.Type("wait 2");
 		Assert.InRange(Dist(m), d - 22, d - 17);
+		// A hit stops it for the attacked clip; it walks on at its speed times gr.addSpeed.
+		m.Attacked(10);
+		Harness.Type("wait 1.1");
+		Assert.Equal(15f, m.af.speed);
 		m.thisT.position = new Vector3(0, 1, 14);
 		Harness.Type("wait 1");
 		Assert.Equal(100, GameSettings.game_Life);
@@ -102,7 +106,7 @@ public class MonsterTests
 		Assert.Equal(2, GameSettings.killMonNum);
 		Assert.Equal(30, GameSettings.game_Score);
 		Assert.Empty(gr.sc.monsters);
-		Assert.Equal(2, GameSettings.game_Level);
+		Assert.Equal(1, GameSettings.game_Level);
 		Harness.Type("wait 2");
 		Assert.False(a.gameObject.active || b.gameObject.active);
 	}

@@ -102,7 +102,7 @@ public class PaymentAndTrackingTests
 			Assert.Contains(gnam, macs);
 			Assert.NotEqual("无人生还", gnam);
 			string[] wanted = {
-				"GET http://www.salestrack.example/trackSales/Sale无人生还&uphone=&smkimsi=&uipadrr=",
+				"GET http://www.salestrack.example/trackSales/Sale?gname=无人生还&uphone=&smkimsi=&uipadrr=",
 				"&gtype=0&gplatform=3&gnmacaddr=" + gnam + "&profit=0 HTTP/1.1",
 				"GET http://www.salestrack.example/track/Sale/Sale/usetimes.shtml?&gnmacaddr=" + gnam + "&",
 				"GET http://www.salestrack.example/track/Sale/Sale/profits.shtml?&gnmacaddr=" + gnam + "&profit=7 HTTP/1.1" };

@@ -80,14 +80,14 @@ public class RoundTests
 		gr.sc.StopAllCoroutines();
 		gr.sc.monsters.Clear();
 		GameSettings.game_Type = GameSettings.Game_Type.normal;
-		GameSettings.game_Level = 9;
-		gr.sc.RemoveMonster(m);
+		GameSettings.game_Level = 10;
+		gr.sc.StartCoroutine("SpawnMonster");
 		m = Spawn("Monster1_1");
 		Assert.Equal(new int[] { 137, 13, 10 }, new int[] { m.originalBloodValue, m.originalCoins, m.originalAttackValue });
 		gr.sc.StopAllCoroutines();
 		gr.sc.monsters.Clear();
-		GameSettings.game_Level = 34;
-		gr.sc.RemoveMonster(m);
+		GameSettings.game_Level = 35;
+		gr.sc.StartCoroutine("SpawnMonster");
 		Spawn("Monster2_0");
 		Assert.False(gr.m1[2].gameObject.active);
 		Assert.Equal(35, GameSettings.game_Level);

@@ -69,9 +69,11 @@ public class ShootingTests
 		Harness.Type("look 0 5 40", "touch 700 100", "wait 1", "release", "wait 0.5");
 		Assert.Equal(2, GameSettings.game_Level);
 		Assert.Equal(20, GameSettings.game_Golds - 60);
-		RoundTests.Spawn("Monster1_0");
+		RoundTests.Spawn("Monster1_0").Attacked(1000);
 		Assert.Contains("label Level = 2", Harness.Log);
-		Assert.Single(gr.sc.monsters);
+		// Killed before the rest of its wave is out, it does not end level 2.
+		Harness.Type("wait 0.5");
+		Assert.Equal(2, GameSettings.game_Level);
 	}
 
 	[Fact]
@@ -173,6 +175,13 @@ public class ShootingTests
 		Harness.Type("GameUI Granadebt_Click", "wait 1");
 		Assert.DoesNotContain(gr.grenades, g => g.gameObject.active);
 		Assert.Equal(0, GameSettings.bombNum);
+		// A sixth throw at once finds every pooled grenade out and gives its grenade back.
+		GameSettings.bombNum = 6;
+		for (int i = 0; i < 6; i++)
+			Harness.Type("GameUI Granadebt_Click");
+		Harness.Type("wait 1");
+		Assert.Equal(1, GameSettings.bombNum);
+		Assert.DoesNotContain("error", Harness.Log);
 	}
 
 	[Fact]
