@@ -191,9 +191,9 @@ public class SpawnCtrl : MonoBehaviour
     /// </summary>
     IEnumerator SpawnMonster()
     {
+        spawning = true;
         // Stat multiplier sqrt(level*0.1+0.9). Level 1 gives 1.0, and level 10 gives sqrt(1.9),
         // about 1.378, so a base health of 100 becomes 137.
-        spawning = true;
         coefficient = Mathf.Sqrt(GameSettings.game_Level * 0.1f + 0.9f);
 
 		int nextLevel = 0;

@@ -172,8 +172,8 @@ public class SpawnCtrlDiXing : MonoBehaviour
     
     IEnumerator SpawnMonster()
     {
-        // sqrt(level*0.1+0.9). Level 1 gives 1.0, and level 10 gives about 1.378.
         spawning = true;
+        // sqrt(level*0.1+0.9). Level 1 gives 1.0, and level 10 gives about 1.378.
         coefficient = Mathf.Sqrt(GameSettings.game_Level * 0.1f + 0.9f);
 
 		int nextLevel = 0;
