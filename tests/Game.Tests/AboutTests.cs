@@ -5,7 +5,7 @@ public class AboutTests
 {
 	static float X(string panel) { return GameObject.Find(panel).transform.position.x; }
 
-	[Fact] // job 18
+	[Fact]
 	public void EachButtonOpensItsPanelAndBackReturnsToTheMenu()
 	{
 		Harness.Open("About");

@@ -14,7 +14,7 @@ public class EndTests
 
 	static string Label(string name) { return Harness.Get<SpriteText>(name).Text; }
 
-	[Fact] // job 13
+	[Fact]
 	public void TheResultsShowAndTheCoinsAreSaved()
 	{
 		Round(100, 25, 3725);

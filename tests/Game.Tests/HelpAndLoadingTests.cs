@@ -3,7 +3,7 @@ using Xunit;
 
 public class HelpAndLoadingTests
 {
-	[Fact] // job 3
+	[Fact]
 	public void HelpFromTheMenuShowsBackOnTheLastPage()
 	{
 		Harness.Open("MainMenu");

@@ -15,7 +15,7 @@ public class MenuTests
 
 	static float X(string panel) { return GameObject.Find(panel).transform.position.x; }
 
-	[Fact] // job 1
+	[Fact]
 	public void SoundAndMusicTurnOffAndAreSaved()
 	{
 		Harness.Open("MainMenu");
@@ -79,7 +79,7 @@ public class MenuTests
 		Assert.True(log.IndexOf("English") >= 0 && log.IndexOf("China") > log.IndexOf("English"));
 	}
 
-	[Fact] // jobs 2 and 4
+	[Fact]
 	public void PlayGoesThroughHelpOnlyTheFirstTime()
 	{
 		Harness.Open("MainMenu");
@@ -102,7 +102,7 @@ public class MenuTests
 		Assert.Equal("bottom", Banner());
 	}
 
-	[Fact] // job 5
+	[Fact]
 	public void EachDifficultyStartsTheGame()
 	{
 		Harness.Open("MainMenu");
@@ -120,7 +120,7 @@ public class MenuTests
 		Assert.Equal("bottom", Banner());
 	}
 
-	[Fact] // job 17: where each scene puts the banner when it starts
+	[Fact] // where each scene puts the banner when it starts
 	public void EachScenePlacesTheBanner()
 	{
 		string[] scenes = { "MainMenu", "Store", "MainGame2", "End", "Help", "Loading" };

@@ -6,7 +6,7 @@ using Xunit;
 
 public class MiscTests
 {
-	[Fact] // job 19: through the middle points, ends included, curved between
+	[Fact] // through the middle points, ends included, curved between
 	public void InterpPassesThroughTheInnerPoints()
 	{
 		SplineBuilder s = new SplineBuilder(new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(2, 1, 0), new Vector3(3, 0, 0), new Vector3(4, 0, 0));
@@ -17,7 +17,7 @@ public class MiscTests
 		Assert.Equal(new Vector3(2.5f, 0.5625f, 0), s.Interp(0.75f));
 	}
 
-	[Fact] // job 20
+	[Fact]
 	public void QuittingTheRoundSavesAndTheMenuReloadsTheWeapons()
 	{
 		Harness.Open("MainGame2");

@@ -17,7 +17,7 @@ public class PaymentAndTrackingTests
 {
 	static int Prompts() { return Harness.Log.Split("payment prompt").Length - 1; }
 
-	[Fact] // job 15
+	[Fact]
 	public void AfterFiveMinutesUnboughtTheRefusedGameGoesBackToTheMenu()
 	{
 		Harness.Open("MainGame2");
@@ -83,7 +83,7 @@ public class PaymentAndTrackingTests
 		}
 	}
 
-	[Fact] // job 16
+	[Fact]
 	public void TrackingNamesTheDeviceAndRequestsItsAddresses()
 	{
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

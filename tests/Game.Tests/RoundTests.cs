@@ -133,7 +133,7 @@ public class RoundTests
 		Assert.Equal(new int[] { 55, 1, 2 }, new int[] { PlayerPrefs.GetInt("AllGolds"), PlayerPrefs.GetInt("BombNum"), PlayerPrefs.GetInt("PropsNum") });
 	}
 
-	[Fact] // job 12: the heartbeat at 30 or less; life and its bar held at 0 when two hits end the round
+	[Fact] // the heartbeat at 30 or less; life and its bar held at 0 when two hits end the round
 	public void MonsterHitsLowerLifeUntilTheEndScene()
 	{
 		Harness.Open("MainGame2");

@@ -38,7 +38,7 @@ public class ShootingTests
 		Assert.Equal(90, m.bloodValue);
 		Assert.Equal("29", gr.bulletNum.Text);
 		Assert.Contains(gr.bulletEffect_Body, b => b.child.active);
-		// The tracer ends at the hit (issue 6).
+		// The tracer ends at the hit.
 		GunBullets t = gr.bullets.Single(b => b.gameObject.active);
 		Assert.InRange(t.dist, 155, 162);
 		Shoot(60, 5, 150);
