@@ -173,7 +173,7 @@ public class EndCtrl : MonoBehaviour {
         {
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                int result = jo.Call<int>("setAdViewBottom");
+                jo.Call<int>("setAdViewBottom");
             }
         }
 	}
@@ -185,7 +185,7 @@ public class EndCtrl : MonoBehaviour {
         {
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                int result = jo.Call<int>("setAdViewTop");
+                jo.Call<int>("setAdViewTop");
             }
         }
 	}

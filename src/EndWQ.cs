@@ -16,7 +16,7 @@ public class EndWQ : MonoBehaviour {
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				int i = (int)jo.Call<int>("setAdViewTop");
+				jo.Call<int>("setAdViewTop");
 			}
 		}
 	}

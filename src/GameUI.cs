@@ -861,7 +861,7 @@ GameSettings.EquipGunsID.x != -1)
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				int x = jo.Call<int>("setAdViewBottom");
+				jo.Call<int>("setAdViewBottom");
 			}
 		}
 	}
@@ -872,7 +872,7 @@ GameSettings.EquipGunsID.x != -1)
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				int x = jo.Call<int>("setAdViewTop");
+				jo.Call<int>("setAdViewTop");
 			}
 		}
 	}

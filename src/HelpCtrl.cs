@@ -131,7 +131,7 @@ public class HelpCtrl : MonoBehaviour
 		{
 			using( AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity") )
 			{
-				int result = jo.Call<int>("setAdViewBottom" ); 
+				jo.Call<int>("setAdViewBottom" ); 
 			}
 		}
 	}
@@ -143,7 +143,7 @@ public class HelpCtrl : MonoBehaviour
 		{
 			using( AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity") )
 			{
-				int result = jo.Call<int>("setAdViewTop" ); 
+				jo.Call<int>("setAdViewTop" ); 
 			}
 		}
 	}

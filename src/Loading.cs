@@ -21,7 +21,7 @@ public class Loading : MonoBehaviour {
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				int x = jo.Call<int>("setAdViewBottom");
+				jo.Call<int>("setAdViewBottom");
 			}
 		}
 	}

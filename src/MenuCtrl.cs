@@ -356,7 +356,7 @@ public class MenuCtrl : MonoBehaviour
 		{
 			using( AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity") )
 			{
-				int result = jo.Call<int>("setAdViewBottom" ); 
+				jo.Call<int>("setAdViewBottom" ); 
 			}
 		}
 	}
@@ -368,7 +368,7 @@ public class MenuCtrl : MonoBehaviour
 		{
 			using( AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity") )
 			{
-				int result = jo.Call<int>("setAdViewTop" ); 
+				jo.Call<int>("setAdViewTop" ); 
 			}
 		}
 	}

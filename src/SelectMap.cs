@@ -48,7 +48,7 @@ public class SelectMap : MonoBehaviour {
 		{
 			using( AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity") )
 			{
-				int result = jo.Call<int>("setAdViewBottom" ); 
+				jo.Call<int>("setAdViewBottom" ); 
 			}
 		}
 	}
@@ -60,7 +60,7 @@ public class SelectMap : MonoBehaviour {
 		{
 			using( AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity") )
 			{
-				int result = jo.Call<int>("setAdViewTop" ); 
+				jo.Call<int>("setAdViewTop" ); 
 			}
 		}
 	}

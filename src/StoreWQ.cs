@@ -16,7 +16,7 @@ public class StoreWQ : MonoBehaviour {
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				int i = (int)jo.Call<int>("setAdViewBottom");
+				jo.Call<int>("setAdViewBottom");
 			}
 		}
 	}
