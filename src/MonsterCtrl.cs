@@ -47,7 +47,7 @@ public class MonsterCtrl : MonsterBase {
 		while(!isDead){
 			// The int overload of Random.Range excludes the upper bound, so the growl plays every
 			// 1 to 9 seconds.
-			yield return new WaitForSeconds(Random.Range((int)1,(int)10));
+			yield return new WaitForSeconds(Random.Range(1,10));
 			PlayAs(1);
 		}
 	}
@@ -147,7 +147,7 @@ public class MonsterCtrl : MonsterBase {
 			// 100 blood becomes 150.
 			bloodValue = (int)(originalBloodValue * 1.5f);
 			speed = originalSpeed*1.5f;
-			thisAnim[walk].speed = speed/10f;;
+			thisAnim[walk].speed = speed/10f;
 			if(headMesh != null)
 			if(headMesh.enabled == false)
 				headMesh.enabled = true;
@@ -163,7 +163,7 @@ public class MonsterCtrl : MonsterBase {
 			isDead = false;
 			bloodValue = originalBloodValue;
 			speed = originalSpeed;
-			thisAnim[walk].speed = speed/10f;;
+			thisAnim[walk].speed = speed/10f;
 			if(headMesh != null)
 			if(headMesh.enabled == false)
 				headMesh.enabled = true;
@@ -220,7 +220,7 @@ public class MonsterCtrl : MonsterBase {
 			af.speed = speed * gr.addSpeed;
 			coins = originalCoins;
 			attackValue = originalAttackValue;
-			bloodSlider.Value = ((float)bloodValue/(float)originalBloodValue);
+			bloodSlider.Value = (float)bloodValue/originalBloodValue;
 	}
 	public override void Attacked(int consume) {
 		bloodValue -= consume;
@@ -228,7 +228,7 @@ public class MonsterCtrl : MonsterBase {
 			bloodSlider.Hide(false);
 		}
 		// Slider shows remaining health as a fraction, e.g. 30 of 120 blood gives 0.25.
-		bloodSlider.Value = ((float)bloodValue/(float)originalBloodValue);
+		bloodSlider.Value = (float)bloodValue/originalBloodValue;
 
 		// The tag check keeps a kill from being counted twice: the first lethal hit retags the
 		// object "Finish", so further hits neither pay gold again nor restart Dead.
@@ -271,7 +271,7 @@ public class MonsterCtrl : MonsterBase {
 		if(bloodSlider.IsHidden()){
 			bloodSlider.Hide(false);
 		}
-		bloodSlider.Value = ((float)bloodValue/(float)originalBloodValue);
+		bloodSlider.Value = (float)bloodValue/originalBloodValue;
 		
 		if(bloodValue <= 0 && tag == "monster"){
 			bloodValue = 0;
@@ -342,7 +342,7 @@ public class MonsterCtrl : MonsterBase {
 		if(bloodSlider.IsHidden()){
 			bloodSlider.Hide(false);
 		}
-		bloodSlider.Value = ((float)bloodValue/(float)originalBloodValue);
+		bloodSlider.Value = (float)bloodValue/originalBloodValue;
 		if(headMesh != null)
 		if(bloodValue <= 0)
 		headMesh.enabled = false;
@@ -624,7 +624,7 @@ public class MonsterCtrl : MonsterBase {
 				throwit0.parent = null;
 				throwit0.rigidbody.isKinematic = false;
 				throwit0.tag = "Stone";
-				Vector3 dir = new Vector3(gr.arCamT.position.x, gr.arCamT.position.y, gr.arCamT.position.z)-thisT.position;
+				Vector3 dir = gr.arCamT.position-thisT.position;
 				
 				throwit0.rigidbody.AddForce(dir * 30);
 				// Waits out the rest of attack1 after the 0.8 s and 2.2 s already spent; a clip
@@ -666,7 +666,7 @@ public class MonsterCtrl : MonsterBase {
 				throwit.parent = null;
 				throwit.rigidbody.isKinematic = false;
 				throwit.tag = "Stone";
-				Vector3 dir = new Vector3(gr.arCamT.position.x, gr.arCamT.position.y, gr.arCamT.position.z)-thisT.position;
+				Vector3 dir = gr.arCamT.position-thisT.position;
 				
 				throwit.rigidbody.AddForce(dir * 40);
 				yield return new WaitForSeconds(thisAnim["attack2"].length-0.5f);

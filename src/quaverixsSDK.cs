@@ -46,8 +46,7 @@ public class quaverixsSDK : MonoBehaviour
 
     public System.Collections.IEnumerator UseTimes()
     {
-        DateTime currentDate = System.DateTime.Now;
-        string currentdate = currentDate.ToString();
+        string currentdate = DateTime.Now.ToString();
         
         Debug.Log(currentdate);
         WWW www = new WWW(URL_UseTimes + gNameAndMac + "&usetime=" + Uri.EscapeDataString(currentdate));  //用在线时长
@@ -90,7 +89,7 @@ public class quaverixsSDK : MonoBehaviour
         yield return aa;
         if (aa.text != null && aa.text != String.Empty)
         {
-            uIPAdrs = aa.text.ToString();
+            uIPAdrs = aa.text;
         }
         Debug.Log(aa.text);
     }
