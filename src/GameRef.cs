@@ -64,7 +64,7 @@ public class GameRef : MonoBehaviour {
 	public SpriteText nextLevelST;
 	public PackedSprite headPs;
 	public UIPanel headPanel;
-	Transform aa;
+	Transform arCamera;
 	/// <summary>
 	/// Replays the gun icon animation 0.6s after Init, repeating the call Init already makes.
 	/// </summary>
@@ -95,7 +95,7 @@ public class GameRef : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Needs an object named "ARCamera" in the scene, or Start throws.
-		aa = GameObject.Find("ARCamera").transform;
+		arCamera = GameObject.Find("ARCamera").transform;
 		Init();
 	}
 	

@@ -39,7 +39,7 @@ public class GameSettings {
 	/// <summary>
 	/// Deletes only the keys SaveGame writes; payment, help and sound keys stay.
 	/// </summary>
-	public static void DelectAllKeys()
+	public static void DeleteAllKeys()
 	{
 		PlayerPrefs.DeleteKey("AllGolds");
 		PlayerPrefs.DeleteKey("BombNum");

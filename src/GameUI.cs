@@ -355,7 +355,7 @@ public class GameUI : MonoBehaviour {
 					{
 						ahit.collider.SendMessage("PlayBomb", SendMessageOptions.DontRequireReceiver);
 						// The window explosion also shakes the camera briefly.
-						StartCoroutine(SharkCam());
+						StartCoroutine(ShakeCam());
 						//碰撞对象引起爆炸
 					}
 					else if (ahit.collider.name == "Ground") //击中地面 抖子弹1
@@ -472,7 +472,7 @@ public class GameUI : MonoBehaviour {
 	/// Shakes by narrowing the field of view by 3 degrees and restoring it twice, after a 0.3 s
 	/// delay; the net change is zero.
 	/// </summary>
-	public IEnumerator SharkCam()
+	public IEnumerator ShakeCam()
 	{
 		yield return new WaitForSeconds(0.3f);
 		gr.arCam.fieldOfView -= 3;
@@ -847,7 +847,7 @@ GameSettings.EquipGunsID.x != -1)
 	}
 	public void SaveAll()
 	{
-		GameSettings.DelectAllKeys();
+		GameSettings.DeleteAllKeys();
 		GameSettings.SaveGame();
 	}
 	

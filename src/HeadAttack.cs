@@ -6,9 +6,9 @@ public class HeadAttack : MonoBehaviour {
 	/// Sits on head colliders and passes hits to the owning monster, since GameUI reaches only the
 	/// collider.
 	/// </summary>
-	public void HeadShot(int attackFroce)//射击爆头
+	public void HeadShot(int attackForce)//射击爆头
 	{
-		mc.HeadShot(attackFroce );
+		mc.HeadShot(attackForce );
 	}
 	public void Attacked(int attackForce)//被攻击人物掉血
 	{

@@ -4,10 +4,10 @@ public class MainGame2WQ : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		ShowNo ();
+		ShowDown ();
 	}
 
-	void ShowNo()
+	void ShowDown()
 	{
 		Debug.Log("JiFei");
 		

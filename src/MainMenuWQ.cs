@@ -4,10 +4,10 @@ public class MainMenuWQ : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		ShowUp0 ();
+		ShowUp ();
 	}
 
-	void ShowUp0()
+	void ShowUp()
 	{
 		Debug.Log("JiFei");
 		

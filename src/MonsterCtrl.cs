@@ -444,12 +444,12 @@ public class MonsterCtrl : MonsterBase {
 	/// Ragdoll death: swaps normalType for deadType a frame later, pushes the body with a force and
 	/// resets the ragdoll before the object is deactivated.
 	/// </summary>
-	private IEnumerator Dead(bool aa){
+	private IEnumerator Dead(bool isHeadShot){
 		af.canSearch = false;
 		PlayAs(2);
 		GameSettings.killMonNum++;
 		
-		SetDeadType(aa);
+		SetDeadType(isHeadShot);
 		af.canMove = false;
 		normalType.SetActiveRecursively(false);
 		
@@ -679,9 +679,9 @@ public class MonsterCtrl : MonsterBase {
 		}
 	}
 
-	private IEnumerator SetObject(Transform a){
-		while(!a.rigidbody.isKinematic){
-			a.localPosition = hand1.localPosition;
+	private IEnumerator SetObject(Transform stone){
+		while(!stone.rigidbody.isKinematic){
+			stone.localPosition = hand1.localPosition;
 			yield return new WaitForFixedUpdate();
 		}
 		yield return 0;

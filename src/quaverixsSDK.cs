@@ -64,7 +64,6 @@ public class quaverixsSDK : MonoBehaviour
     {
         string macadd = string.Empty;
         NetworkInterface[] nis = NetworkInterface.GetAllNetworkInterfaces();
-        int i=0;
         foreach (NetworkInterface ni in nis)
         {
             PhysicalAddress address = ni.GetPhysicalAddress();
@@ -85,13 +84,13 @@ public class quaverixsSDK : MonoBehaviour
     {
 
         string url = "http://automation.whatismyip.com/n09230945.asp";
-        WWW aa = new WWW(url);
-        yield return aa;
-        if (aa.text != null && aa.text != String.Empty)
+        WWW www = new WWW(url);
+        yield return www;
+        if (www.text != null && www.text != String.Empty)
         {
-            uIPAdrs = aa.text;
+            uIPAdrs = www.text;
         }
-        Debug.Log(aa.text);
+        Debug.Log(www.text);
     }
 
     public System.Collections.IEnumerator CountTimer()
