@@ -1,12 +1,10 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 
 public class AboutCtrl : MonoBehaviour {
 
 
     public UIPanel[] panels;
-    static Dictionary<string, int> dz;
   
 	void Start () {
         panels[0].BringIn();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// End-of-round results scene: fills the result labels, awards this round's coins into the saved
@@ -15,8 +14,6 @@ public class EndCtrl : MonoBehaviour {
 	public UIPanel[] panels;
 	public SpriteText[] endLabels;
 	public PackedSprite evaluateSprite;
-	
-	static Dictionary<string,int> ee;
 	
 	/// <summary>
 	/// Button handler keyed by control name; unknown names do nothing. The ad banner goes to the
