@@ -81,7 +81,7 @@ public static class Scenes
 		rc.carMt = new Material[3];
 		rc.originTex = new Texture[3];
 		rc.newTex = new Texture[3];
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < rc.carMt.Length; i++)
 		{
 			rc.originTex[i] = new Texture { name = "Skin" + i };
 			rc.newTex[i] = new Texture { name = "NewSkin" + i };
@@ -181,7 +181,7 @@ public static class Scenes
 		// spawn points ahead of the camera, and the lid that flies off where the first monsters climb out.
 		Obj("Ground", null, new Vector3(0, -1004, 0)).AddComponent<Collider>().radius = 1000;
 		gr.spawnPos = new Transform[20];
-		for (int i = 0; i < 20; i++)
+		for (int i = 0; i < gr.spawnPos.Length; i++)
 			gr.spawnPos[i] = Obj("SpawnPos" + i, null, new Vector3(-60 + 30 * (i % 5), 0, 60 + 30 * (i / 5))).transform;
 		gr.gaizi = Obj("Gaizi", null, new Vector3(0, 0, 150)).AddComponent<Rigidbody>();
 		gr.gaizi.isKinematic = true;
@@ -365,10 +365,10 @@ public static class Scenes
 		return Obj(name, parent).AddComponent<T>();
 	}
 
-	// An EZ GUI panel, off screen at x = 800 until BringIn.
+	// An EZ GUI panel, off screen at x = Screen.width until BringIn.
 	static UIPanel Panel(string name)
 	{
-		return Obj(name, null, new Vector3(800, 0, 0)).AddComponent<UIPanel>();
+		return Obj(name, null, new Vector3(Screen.width, 0, 0)).AddComponent<UIPanel>();
 	}
 
 	static UIPanel[] Panels(params string[] names)
