@@ -445,7 +445,7 @@ public class SpawnCtrl : MonoBehaviour
 	// MonsterData1.txt 文件工作表中读取每关刷新的怪物的种类及数量
 	void GetMonKindsNumByLevel(int level)
 	{
-		string tiles;
+		string line;
 		//默认的文档存在这个 Resources 文件夹下。
 		//Resources文件夹创建命名为Resources的文件夹,文件夹中的文件会打包的.格式必须为txt
 		TextAsset textFile = Resources.Load(fileName, typeof(TextAsset)) as TextAsset;
@@ -455,22 +455,22 @@ public class SpawnCtrl : MonoBehaviour
 		bool isRead = false;
 				
 		//写一个被ReadLine()方法弄断的死循环.读取一行
-		while ((tiles = sr.ReadLine()) != null)
+		while ((line = sr.ReadLine()) != null)
 		{
 			//开始读
 			if (isRead)
 			{
 				//到达[.
-				if (tiles.StartsWith("["))
+				if (line.StartsWith("["))
 				{
 					// The next section header ends the read. When a section has several data
 					// lines, the last one wins.
 					break;
 				}
 				//该行有数据
-				if (tiles.Length > 0)
+				if (line.Length > 0)
 				{
-					string[] strArray = tiles.Split(";"[0]);
+					string[] strArray = line.Split(";"[0]);
 					mknbl.k1 = int.Parse(strArray[0]);
 					mknbl.n1 = int.Parse(strArray[1]);
 					mknbl.k2 = int.Parse(strArray[2]);
@@ -486,7 +486,7 @@ public class SpawnCtrl : MonoBehaviour
 
 			// This check comes after the read block, so the header line itself is never parsed as
 			// data. If no header matches, mknbl keeps the previous wave's values.
-			if (tiles.StartsWith(target))
+			if (line.StartsWith(target))
 			{
 				isRead = true;
 			}
@@ -503,7 +503,7 @@ public class SpawnCtrl : MonoBehaviour
     void SetData(int id, MonsterBase mb)
     {
         //从 MonsterData1 中读取怪物的属性值
-        string tiles;
+        string line;
         //默认的文档存在这个 Resources 文件夹下。
         //Resources文件夹创建命名为Resources的文件夹,文件夹中的文件会打包的.格式必须为txt
         TextAsset textFile = Resources.Load("MonsterData1", typeof(TextAsset)) as TextAsset;
@@ -511,21 +511,21 @@ public class SpawnCtrl : MonoBehaviour
         string target = "[M" + id + "]";
         bool isRead = false;
         //写一个被ReadLine()方法弄断的死循环.读取一行
-        while ((tiles = sr.ReadLine()) != null)
+        while ((line = sr.ReadLine()) != null)
         {
             //开始读
             if (isRead)
             {
                 //到达[.
-                if (tiles.StartsWith("["))
+                if (line.StartsWith("["))
                 {
                     break;
                 }
                 //该行有数据
-                if (tiles.Length > 0)
+                if (line.Length > 0)
 				{
 					// 设置属性为txt文件中相应怪物的属性值
-                    string[] strArray = tiles.Split(";"[0]);
+                    string[] strArray = line.Split(";"[0]);
                     mb.id = id;
                     // The cast truncates. For example, 100 * 1.378 gives 137.
                     mb.originalBloodValue = (int)(int.Parse(strArray[0]) * coefficient);
@@ -537,7 +537,7 @@ public class SpawnCtrl : MonoBehaviour
             }
         }
 
-			if (tiles.StartsWith(target))
+			if (line.StartsWith(target))
 			{
 				isRead = true;
 			}

@@ -293,7 +293,7 @@ public class SpawnCtrlDiXing : MonoBehaviour
 	// MonsterData1.txt 文件工作表中读取每关刷新的怪物的种类及数量
 	void GetMonKindsNumByLevel(int level)
 	{
-		string tiles;
+		string line;
 		//默认的文档存在这个 Resources 文件夹下。
 		//Resources文件夹创建命名为Resources的文件夹,文件夹中的文件会打包的.格式必须为txt
 		TextAsset textFile = Resources.Load(SpawnCtrl.fileName, typeof(TextAsset)) as TextAsset;
@@ -302,20 +302,20 @@ public class SpawnCtrlDiXing : MonoBehaviour
 		bool isRead = false;
 				
 		//写一个被ReadLine()方法弄断的死循环.读取一行
-		while ((tiles = sr.ReadLine()) != null)
+		while ((line = sr.ReadLine()) != null)
 		{
 			//开始读
 			if (isRead)
 			{
 				//到达[.
-				if (tiles.StartsWith("["))
+				if (line.StartsWith("["))
 				{
 					break;
 				}
 				//该行有数据
-				if (tiles.Length > 0)
+				if (line.Length > 0)
 				{
-					string[] strArray = tiles.Split(";"[0]);
+					string[] strArray = line.Split(";"[0]);
 					mknbl.k1 = int.Parse(strArray[0]);
 					mknbl.n1 = int.Parse(strArray[1]);
 					mknbl.k2 = int.Parse(strArray[2]);
@@ -331,7 +331,7 @@ public class SpawnCtrlDiXing : MonoBehaviour
 
 			// The header is checked after the read block, so the header line itself is not parsed.
 			// The "]" keeps "[L1]" from matching "[L10]".
-			if (tiles.StartsWith(target))
+			if (line.StartsWith(target))
 			{
 				isRead = true;
 			}
@@ -347,7 +347,7 @@ public class SpawnCtrlDiXing : MonoBehaviour
     void SetData(int id, MonsterBase mb)
     {
         //从 MonsterData 中读取怪物的属性值
-        string tiles;
+        string line;
         //默认的文档存在这个 Resources 文件夹下。
         //Resources文件夹创建命名为Resources的文件夹,文件夹中的文件会打包的.格式必须为txt
         TextAsset textFile = Resources.Load("MonsterData", typeof(TextAsset)) as TextAsset;
@@ -355,21 +355,21 @@ public class SpawnCtrlDiXing : MonoBehaviour
         string target = "[M" + id + "]";
         bool isRead = false;
         //写一个被ReadLine()方法弄断的死循环.读取一行
-        while ((tiles = sr.ReadLine()) != null)
+        while ((line = sr.ReadLine()) != null)
         {
             //开始读
             if (isRead)
             {
                 //到达[.
-                if (tiles.StartsWith("["))
+                if (line.StartsWith("["))
                 {
                     break;
                 }
                 //该行有数据
-                if (tiles.Length > 0)
+                if (line.Length > 0)
 				{
 					// 设置属性为txt文件中相应怪物的属性值
-                    string[] strArray = tiles.Split(";"[0]);
+                    string[] strArray = line.Split(";"[0]);
                     mb.id = id;
                     mb.originalBloodValue = (int)(int.Parse(strArray[0]) * coefficient);
                     mb.originalSpeed = float.Parse(strArray[1]);
@@ -380,7 +380,7 @@ public class SpawnCtrlDiXing : MonoBehaviour
             }
         }
 
-			if (tiles.StartsWith(target))
+			if (line.StartsWith(target))
 			{
 				isRead = true;
 			}
